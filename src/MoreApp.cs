@@ -11,7 +11,7 @@ using UnityEngine.UI;
 /// </summary>
 public class MoreApp : MonoBehaviour
 {
-    string API_MORE_APP = "https://www.apps-host.example/more_app/v2";
+    string API_MORE_APP = Constant.API_MORE_APP;
     string INSTALL_APP_KEY = "INSTALL_APP_KEY2";
     string store_url = string.Empty;
     string logo_url = string.Empty;

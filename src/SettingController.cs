@@ -26,6 +26,15 @@ public class SettingController
     static string RW_GOT_HOUR_KEY = "RW_GOT_HOUR_KEY";
     static string CAN_SHOW_STATIC_ADS_KEY = "CAN_SHOW_STATIC_ADS_KEY";
     static string CAN_MORE_TURN_ADS_KEY = "CAN_MORE_TURN_ADS_KEY";
+
+    /// <summary>
+    /// The values of SOUND_STATE; a new player's 0 is ON.
+    /// </summary>
+    public enum SOUND_ACTIVE
+    {
+        ON = 0,
+        OFF = 1
+    }
     #endregion
 
     #region Properties

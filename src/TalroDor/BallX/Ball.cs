@@ -49,7 +49,7 @@ namespace TalroDor.BallX
             {
                 var cell = hit.collider.GetComponent<Cell>();
                 cell.BallHit(this);
-                if (Utils.SOUND_STATE == (int)Utils.SOUND_ACTIVE.ON && !Constants.Stopped)
+                if (SettingController.SOUND_STATE == (int)SettingController.SOUND_ACTIVE.ON && !Constants.Stopped)
                 {
                     source.PlayOneShot(hitBrick);
                 }
@@ -70,7 +70,7 @@ namespace TalroDor.BallX
 
             if (hit.collider.CompareTag(Constants.PICKABLE_TAG))
             {
-                if (Utils.SOUND_STATE == (int)Utils.SOUND_ACTIVE.ON && !Constants.Stopped)
+                if (SettingController.SOUND_STATE == (int)SettingController.SOUND_ACTIVE.ON && !Constants.Stopped)
                 {
                     // AddBall pickups make a sound only while still live, that is while
                     // OnCollision is set.
