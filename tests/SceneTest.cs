@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace TalroDor.BallX.Tests
+{
+    /// <summary>
+    /// Starts each test on an empty scene with a new player, and keeps what the scene prints.
+    /// </summary>
+    public abstract class SceneTest : IDisposable
+    {
+        protected readonly StringWriter Printed = new StringWriter();
+
+        protected SceneTest()
+        {
+            Dispose();
+            Console.SetOut(Printed);
+        }
+
+        public void Dispose()
+        {
+            foreach (var go in Object.FindObjectsOfType<GameObject>(true))
+            {
+                Object.Destroy(go);
+            }
+            PlayerPrefs.DeleteAll();
+            Constants.Stopped = true;
+            Constant.WAIT_POPUP = false;
+            Screen.height = 1920;
+        }
+
+        protected static void Launch(Ball ball, float x, float y, Vector3 direction)
+        {
+            ball.transform.position = new Vector3(x, y);
+            ball.Direction = direction;
+            ball.Speed = 10;
+        }
+
+        protected static void Play(int frames)
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                Scene.Frame();
+            }
+        }
+    }
+}
