@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using TalroDor.BallX;
 using UnityEngine;
+using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 public static class Program
@@ -52,6 +53,65 @@ public static class Program
                 extraBallFallen = true;
                 Console.WriteLine($"Extra-ball pickup, {field.ExtraBall.GetComponent<SpriteRenderer>().color}, fell to {field.ExtraBall.transform.position} and the floor destroyed it");
             }
+        }
+
+        Console.WriteLine($"\nMenu at a screen height of {Screen.height} px");
+        var menu = Scene.BuildMenu();
+        Console.WriteLine("Banner loaded: " + Constant.LOADED_AD);
+        menu.Ads.RewardedCallback = () => Console.WriteLine("Reward paid");
+        menu.Ads.RequestRewardBasedVideo();
+        Console.WriteLine("Has reward: " + menu.Ads.HasReward());
+        menu.Ads.ShowRewardedVideo();
+        menu.Ads.RequestAdStatic();
+        menu.Ads.ShowAdStatic();
+
+        menu.Message.ShowPopup("Welcome back!");
+        Console.WriteLine($"Message pop-up shown: {menu.Message.gameObject.activeSelf}, \"{menu.Message.Message.text}\"");
+        menu.Message.CloseButton_Click();
+        Console.WriteLine("Message pop-up shown: " + menu.Message.gameObject.activeSelf);
+
+        menu.Rate.Show();
+        Console.WriteLine("Rate pop-up shown: " + menu.Rate.gameObject.activeSelf);
+        menu.Rate.Rate_Click();
+        Scene.LeaveAndComeBack();
+        Console.WriteLine($"Rated: {SettingController.RATED}; rate pop-up shown: {menu.Rate.gameObject.activeSelf}; coins {menu.Coins.text}");
+
+        for (int offer = 0; offer < 2; offer++)
+        {
+            menu.MoreApp.StartCoroutine(menu.MoreApp.Show());
+            var stars = menu.MoreApp.Stars.Select(star => star.sprite == null ? "empty" : star.sprite.name);
+            var logo = (Texture2D)menu.MoreApp.Logo.texture;
+            Console.WriteLine($"More-app pop-up shown: {menu.MoreApp.gameObject.activeSelf}: {menu.MoreApp.Title.text}, "
+                + $"{string.Join(", ", stars)} {menu.MoreApp.RateNumber.text}, logo of {logo.bytes.Length} bytes");
+            if (offer == 0)
+            {
+                menu.MoreApp.Download_Click();
+                Scene.LeaveAndComeBack();
+                Console.WriteLine($"More-app pop-up shown: {menu.MoreApp.gameObject.activeSelf}; coins {menu.Coins.text}");
+            }
+        }
+        menu.MoreApp.Cancel_Click();
+
+        var shop = Scene.BuildShop(menu);
+        PrintShop(shop);
+        foreach (var tile in new[] { "1", "3" })
+        {
+            Console.WriteLine($"Buy ball {tile}");
+            shop.BuyItem(shop.IAPItems.First(item => item.name == tile).GetComponent<Button>());
+            PrintShop(shop);
+        }
+
+        Object.Destroy(menu.Ads.gameObject);
+    }
+
+    static void PrintShop(IapStore shop)
+    {
+        Console.WriteLine($"Coins {Utils.GetCoins()}, shown as {shop.CoinText.text}; balls owned: {string.Join(", ", Utils.ListBall())}");
+        foreach (var item in shop.IAPItems)
+        {
+            bool owned = !item.transform.FindChild("item_lock").gameObject.activeSelf;
+            bool open = item.GetComponent<Button>().interactable;
+            Console.WriteLine($"  ball {item.name}, {item.PriceText.text} coins: {(owned ? "owned" : open ? "can be bought" : "locked")}");
         }
     }
 }
@@ -137,10 +197,31 @@ public static class Scene
     }
 
     /// <summary>
+    /// Destroys every object of the scene, as loading another scene does.
+    /// </summary>
+    public static void Clear()
+    {
+        foreach (var go in Object.FindObjectsOfType<GameObject>(true))
+        {
+            Object.Destroy(go);
+        }
+    }
+
+    /// <summary>
+    /// The OS pausing the game when it opens a URL, and resuming it when the player comes back.
+    /// </summary>
+    public static void LeaveAndComeBack()
+    {
+        Send("OnApplicationPause", true);
+        Send("OnApplicationPause", false);
+    }
+
+    /// <summary>
     /// The game scene: camera, pool, walls, floor, two bricks, both pickups, the ball and the input.
     /// </summary>
     public static Playfield BuildPlayfield()
     {
+        Clear();
         var camera = Create("Main Camera", "MainCamera", 0, 0);
         camera.transform.position = new Vector3(0, 0, -10);
         camera.AddComponent<Camera>().orthographicSize = 5;
@@ -188,5 +269,93 @@ public static class Scene
         Send("Awake");
         Send("Start");
         return field;
+    }
+
+    public class Menu
+    {
+        public AdmobManager Ads;
+        public Popup Message;
+        public RateApp Rate;
+        public MoreApp MoreApp;
+        public Text Coins;
+    }
+
+    static string moreAppServer;
+
+    static T UI<T>(string name) where T : Component, new()
+    {
+        return new GameObject(name).AddComponent<T>();
+    }
+
+    static T PopUp<T>(string name) where T : MonoBehaviour, new()
+    {
+        var go = new GameObject(name);
+        go.AddComponent<Animator>();
+        go.SetActive(false);
+        return go.AddComponent<T>();
+    }
+
+    static T BonusPopUp<T>(string name, Text coins) where T : MonoBehaviour, new()
+    {
+        var popUp = PopUp<T>(name);
+        Set(popUp, "_audioSource", popUp.gameObject.AddComponent<AudioSource>());
+        Set(popUp, "_bonusClip", new AudioClip { name = "bonus" });
+        Set(popUp, "CoinNumberText", coins);
+        return popUp;
+    }
+
+    /// <summary>
+    /// The menu scene: the ads, the coin count and the hidden message, rate and more-app pop-ups.
+    /// The more-app server starts once, and the settings point at it before MoreApp is created.
+    /// </summary>
+    public static Menu BuildMenu()
+    {
+        Clear();
+        if (moreAppServer == null)
+        {
+            moreAppServer = MoreAppServer.Start();
+            Constant.MY_DOMAIN = moreAppServer;
+            Constant.API_MORE_APP = moreAppServer + "more_app/v2";
+        }
+
+        var menu = new Menu { Coins = UI<Text>("Coins"), Ads = UI<AdmobManager>("Ads") };
+        menu.Message = PopUp<Popup>("Message pop-up");
+        menu.Message.Message = UI<Text>("Message");
+        menu.Rate = BonusPopUp<RateApp>("Rate pop-up", menu.Coins);
+        menu.MoreApp = BonusPopUp<MoreApp>("More-app pop-up", menu.Coins);
+        menu.MoreApp.Logo = UI<RawImage>("Logo");
+        menu.MoreApp.Title = UI<Text>("Title");
+        menu.MoreApp.RateNumber = UI<Text>("Rate number");
+        menu.MoreApp.Stars = Enumerable.Range(1, 5).Select(star => UI<Image>("Star " + star)).ToArray();
+        menu.MoreApp.StarSprites = new[] { new Sprite { name = "full star" }, new Sprite { name = "half star" } };
+
+        Send("Awake");
+        Send("Start");
+        return menu;
+    }
+
+    /// <summary>
+    /// The shop panel, opened on the menu: a tile for each of the first three balls, a Button named
+    /// by the ball's index and not yet interactable, with its price and its children.
+    /// </summary>
+    public static IapStore BuildShop(Menu menu)
+    {
+        var store = new GameObject("Shop").AddComponent<IapStore>();
+        store.CoinText = menu.Coins;
+        store.IAPItems = store.IAPs.Take(3).Select(iap =>
+        {
+            var tile = new GameObject(iap.Index.ToString());
+            tile.AddComponent<Button>().interactable = false;
+            foreach (var part in new[] { "item_bg", "item_lock", "item_lock_icon" })
+            {
+                new GameObject(part).transform.SetParent(tile.transform);
+            }
+            tile.transform.FindChild("item_bg").gameObject.AddComponent<Image>();
+            var item = tile.AddComponent<IAPItem>();
+            item.PriceText = UI<Text>("Price");
+            return item;
+        }).ToArray();
+        store.gameObject.SendMessage("Awake");
+        return store;
     }
 }

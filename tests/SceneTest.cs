@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 namespace TalroDor.BallX.Tests
 {
@@ -20,13 +19,11 @@ namespace TalroDor.BallX.Tests
 
         public void Dispose()
         {
-            foreach (var go in Object.FindObjectsOfType<GameObject>(true))
-            {
-                Object.Destroy(go);
-            }
+            Scene.Clear();
             PlayerPrefs.DeleteAll();
             Constants.Stopped = true;
             Constant.WAIT_POPUP = false;
+            Constant.LOADED_AD = false;
             Screen.height = 1920;
         }
 
