@@ -20,6 +20,7 @@ public static class Program
         field.Ball.HitFloor += ball =>
         {
             landed = true;
+            Constants.Stopped = true;
             Console.WriteLine("Ball landed at " + ball.transform.position);
         };
         field.ExtraBall.OnCollision += pickup => Console.WriteLine("Extra-ball pickup taken at " + pickup.transform.position);

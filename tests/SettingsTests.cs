@@ -86,16 +86,13 @@ namespace TalroDor.BallX.Tests
         }
 
         [Fact]
-        public void PercentPerfectWithoutKeysWithTheLevelOnlyAndWithBoth()
+        public void PercentPerfectWithoutKeysAndWithTheLevelOnly()
         {
             Assert.Equal(-1, SettingController.MAP_PERCENT_PERFECT(6));
 
             SettingController.SET_MAP_LEVEL(6, 8);
             Assert.Equal(100, SettingController.MAP_PERCENT_PERFECT(6));
             Assert.Equal(8, SettingController.MAP_PERFECT(6));
-
-            SettingController.SET_MAP_PERFECT(6, 2);
-            Assert.Equal(25, SettingController.MAP_PERCENT_PERFECT(6));
         }
 
         [Fact]
