@@ -113,7 +113,7 @@ public class MoreApp : MonoBehaviour
 
     /// <summary>
     /// Acts only after Download_Click. Leaving the app sets PROCESS_OUT_APP; coming back records
-    /// game_id, hides the pop-up and pays 50 coins.
+    /// game_id, hides the pop-up and pays 50 coins, once per click.
     /// </summary>
     void OnApplicationPause(bool pauseStatus)
     {
@@ -123,6 +123,7 @@ public class MoreApp : MonoBehaviour
 
             if (!pauseStatus)
             {
+                CLICK_DOWNLOAD = false;
                 ADD_APP(game_id);
 
                 GetComponent<Animator>().SetTrigger("hide");

@@ -34,7 +34,7 @@ public class RateApp : MonoBehaviour
 
     /// <summary>
     /// Acts only after Rate_Click. Leaving the app sets PROCESS_OUT_APP; returning marks the game
-    /// as rated, hides the pop-up and pays 50 coins.
+    /// as rated, hides the pop-up and pays 50 coins, once per click.
     /// </summary>
     void OnApplicationPause(bool pauseStatus)
     {
@@ -45,6 +45,7 @@ public class RateApp : MonoBehaviour
 
             if (!pauseStatus)
             {
+                CLICK_RATE = false;
                 SettingController.RATED = true;
                 GetComponent<Animator>().SetTrigger("hide");
                 Invoke("Unactive", 2);

@@ -70,6 +70,11 @@ namespace TalroDor.BallX.Tests
             Assert.Equal(50, Utils.GetCoins());
             Assert.Equal("50", menu.Coins.text);
             Assert.Contains("Sound: bonus", Printed.ToString());
+
+            menu.Rate.Show();
+            Scene.LeaveAndComeBack();
+            Assert.Equal(50, Utils.GetCoins());
+            Assert.True(menu.Rate.gameObject.activeSelf);
         }
 
         [Fact]
@@ -110,6 +115,9 @@ namespace TalroDor.BallX.Tests
 
             menu.MoreApp.StartCoroutine(menu.MoreApp.Show());
             Assert.Equal("Color Stack", menu.MoreApp.Title.text);
+            Scene.LeaveAndComeBack();
+            Assert.Equal(50, Utils.GetCoins());
+            Assert.Equal("201", PlayerPrefs.GetString("INSTALL_APP_KEY2"));
             menu.MoreApp.Cancel_Click();
             Assert.False(menu.MoreApp.gameObject.activeSelf);
         }
