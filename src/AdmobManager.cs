@@ -127,6 +127,10 @@ public class AdmobManager : MonoBehaviour
         string staticID = iosAdStaticId;
 #endif
 
+        if (adStatic != null)
+        {
+            adStatic.Destroy();
+        }
         adStatic = new InterstitialAd(staticID);
         AdRequest request = new AdRequest.Builder().Build();
         adStatic.LoadAd(request);

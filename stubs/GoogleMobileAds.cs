@@ -1,6 +1,6 @@
 // Stand-in for the ad service's client (GoogleMobileAds.Api): no ad is fetched or shown. A load
-// succeeds at once and raises OnAdLoaded; Show and Hide print; a rewarded Show pays the reward and
-// uses the ad up.
+// succeeds at once and raises OnAdLoaded; Show, Hide and Destroy print; a rewarded Show pays the
+// reward and uses the ad up.
 using System;
 using UnityEngine;
 
@@ -62,6 +62,7 @@ namespace GoogleMobileAds.Api
         public bool IsLoaded() => loaded;
         public void Show() => Debug.Log($"{GetType().Name} {adUnitId} shown");
         public void Hide() => Debug.Log($"{GetType().Name} {adUnitId} hidden");
+        public void Destroy() => Debug.Log($"{GetType().Name} {adUnitId} destroyed");
     }
 
     public class BannerView : Ad
