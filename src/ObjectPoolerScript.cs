@@ -37,7 +37,7 @@ public class ObjectPoolerScript : MonoBehaviour
 
     void AddObject(GameObject prefab)
     {
-        GameObject obj = (GameObject)Instantiate(prefab);
+        GameObject obj = Instantiate(prefab);
         obj.SetActive(false);
         pooledObjects.Add(obj);
     }
@@ -61,7 +61,7 @@ public class ObjectPoolerScript : MonoBehaviour
                 if (_prefabName == go.name)
                 {
                     // Growth needs an exact prefab name, and the new object comes back active.
-                    GameObject obj= (GameObject)Instantiate(go);
+                    GameObject obj= Instantiate(go);
                     pooledObjects.Add(obj);
                     return obj;
                 }

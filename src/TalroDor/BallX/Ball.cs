@@ -47,8 +47,7 @@ namespace TalroDor.BallX
 
             if (hit.collider.CompareTag(Constants.HITABLE_TAG))
             {
-                var cell = hit.collider.GetComponent<Cell>();
-                cell.BallHit(this);
+                hit.collider.GetComponent<Cell>().BallHit(this);
                 if (SettingController.SOUND_STATE == (int)SettingController.SOUND_ACTIVE.ON && !Constants.Stopped)
                 {
                     source.PlayOneShot(hitBrick);
