@@ -150,9 +150,9 @@ public class AdmobManager : MonoBehaviour
     public void RequestRewardBasedVideo()
     {
 #if UNITY_ANDROID
-        string staticID = androidRewardedVideoId;
+        string rewardedID = androidRewardedVideoId;
 #else
-        string staticID = iosRewardedVideoId;
+        string rewardedID = iosRewardedVideoId;
 #endif
 
         if (rewardedVideoAd == null)
@@ -167,7 +167,7 @@ public class AdmobManager : MonoBehaviour
         
         // Create an empty ad request.
         AdRequest request = new AdRequest.Builder().Build();
-        rewardedVideoAd.LoadAd(request, staticID);
+        rewardedVideoAd.LoadAd(request, rewardedID);
     }
 
     public void ShowRewardedVideo()

@@ -154,10 +154,10 @@ public class MoreApp : MonoBehaviour
         // Counts the display up in five steps of bonus / 5 over one second. With 50, it shows
         // coins +0, +10 … +40, then AddCoins sets the real total.
         int plus = bonus / 5;
-        int number_hint = TalroDor.BallX.Utils.GetCoins();
+        int number_coin = TalroDor.BallX.Utils.GetCoins();
         for (int i = 0; i < 5; i++)
         {
-            CoinNumberText.text = (number_hint + plus * i).ToString();
+            CoinNumberText.text = (number_coin + plus * i).ToString();
             yield return new WaitForSeconds(0.2f);
         }
 

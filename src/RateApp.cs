@@ -64,10 +64,10 @@ public class RateApp : MonoBehaviour
 
         // Five displayed steps of bonus / 5, 0.2 s apart, then the coins are actually added.
         int plus = bonus / 5;
-        int number_hint = Utils.GetCoins();
+        int number_coin = Utils.GetCoins();
         for (int i = 0; i < 5; i++)
         {
-            CoinNumberText.text = (number_hint + plus * i).ToString();
+            CoinNumberText.text = (number_coin + plus * i).ToString();
             yield return new WaitForSeconds(0.2f);
         }
 

@@ -54,20 +54,20 @@ namespace TalroDor.BallX
             // The button's name must be the Inapp Index as a plain integer, such as "3"; int.Parse
             // throws otherwise.
             int _iapIndex = int.Parse(item.name);
-            var IAPCount = IAPs.Where(x => x.Index == _iapIndex);
+            var matchingIAPs = IAPs.Where(x => x.Index == _iapIndex);
 
-            if (IAPCount.Count() > 0)
+            if (matchingIAPs.Count() > 0)
             {
-                var Inapp = IAPCount.ElementAt(0);
+                var iap = matchingIAPs.ElementAt(0);
 
-                if (Utils.GetCoins() > Inapp.Coin)
+                if (Utils.GetCoins() > iap.Coin)
                 {
-                    Utils.AddBall(Inapp.Index);
-                    Utils.AddCoins(Inapp.Coin * -1);
+                    Utils.AddBall(iap.Index);
+                    Utils.AddCoins(iap.Coin * -1);
                     Debug.Log("Buy item 2");
 
                     // Running SetParam again redraws the tile, which now shows as owned.
-                    item.GetComponent<IAPItem>().SetParam(Inapp);
+                    item.GetComponent<IAPItem>().SetParam(iap);
 
                     // "#,##" groups thousands, so 1250 shows as "1,250" with comma grouping.
                     CoinText.text = Utils.GetCoins().ToString("#,##");
